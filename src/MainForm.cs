@@ -236,6 +236,7 @@ namespace ZenveVex
                 MS_F_LoadSplitData(szDataDirectoryPath + "\\num2itemdisplaynametable.txt", File_num2itemdisplaynametable);
                 MS_F_LoadSplitData(szDataDirectoryPath + "\\num2itemresnametable.txt", File_num2itemresnametable);
 
+                G_ItemInfoList.Clear();
                 foreach (KeyValuePair<int, MS_ItemDBItem> item in File_item_db)
                 {
                     MS_ItemInfoItem itemAdd = new MS_ItemInfoItem();
