@@ -17,17 +17,37 @@ namespace ItemConverter.Tests
         private readonly string dataDir = Path.Combine(Path.GetTempPath(), "ItemConverterTest-" + Guid.NewGuid().ToString("N"));
         private readonly List<string> messages = new List<string>();
         private readonly List<Timer> timers = new List<Timer>();
+        private readonly List<string> unanswered = new List<string>();
 
         public MainFormTests()
         {
             Directory.CreateDirectory(dataDir);
             WriteData(dataDir);
+            // 没人回答的模态窗口在 10 秒后关闭并记下，测试因此失败而不是一直等待
+            Dictionary<Form, DateTime> opened = new Dictionary<Form, DateTime>();
+            Timer watchdog = new Timer { Interval = 500 };
+            timers.Add(watchdog);
+            watchdog.Tick += (s, e) =>
+            {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    if (!opened.ContainsKey(dialog))
+                        opened[dialog] = DateTime.Now;
+                    else if (DateTime.Now - opened[dialog] > TimeSpan.FromSeconds(10))
+                    {
+                        unanswered.Add(dialog.Text);
+                        dialog.Close();
+                    }
+                }
+            };
+            watchdog.Start();
         }
 
         public void Dispose()
         {
             timers.ForEach(t => t.Dispose());
             Directory.Delete(dataDir, true);
+            Assert.Empty(unanswered);
         }
 
         private static readonly string[] DataFiles = {
