@@ -309,7 +309,7 @@ namespace ZenveVex
         {
             if (!File.Exists(szDBFileName))
                 return false;
-            FileStream tempDB = new FileStream(szDBFileName, FileMode.Open);
+            FileStream tempDB = new FileStream(szDBFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             if (tempDB == null)
                 return false;
             StreamReader tempReader = new StreamReader(tempDB, System.Text.Encoding.Default);
@@ -365,7 +365,7 @@ namespace ZenveVex
         {
             if (!File.Exists(szDBFileName))
                 return false;
-            FileStream tempDB = new FileStream(szDBFileName, FileMode.Open);
+            FileStream tempDB = new FileStream(szDBFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             if (tempDB == null)
                 return false;
             StreamReader tempReader = new StreamReader(tempDB, System.Text.Encoding.Default);
@@ -419,7 +419,7 @@ namespace ZenveVex
         {
             if (!File.Exists(szDBFileName))
                 return false;
-            FileStream tempDB = new FileStream(szDBFileName, FileMode.Open);
+            FileStream tempDB = new FileStream(szDBFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             if (tempDB == null)
                 return false;
             StreamReader tempReader = new StreamReader(tempDB, System.Text.Encoding.Default);

@@ -37,7 +37,7 @@ namespace ZenveVex
             }
             else
             {
-                XtraMessageBox.Show("下载更新文件失败，程序未做任何更改！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                XtraMessageBox.Show("更新文件失败，程序未做任何更改！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 this.Close();
             }
         }

@@ -79,7 +79,7 @@ namespace ZenveVex
         /// <summary>
         /// 先下载全部文件，全部成功后才把旧文件改名为 *.delete 并写入新文件
         /// </summary>
-        /// <returns>下载失败时返回 false，不做任何更改</returns>
+        /// <returns>清单中有程序目录之外的文件、下载失败或替换失败时返回 false，不做任何更改</returns>
         public bool UpdateFiles()
         {
             Dictionary<string, byte[]> FileData = new Dictionary<string, byte[]>();
@@ -88,23 +88,44 @@ namespace ZenveVex
                 using (WebClient client = new WebClient())
                 {
                     foreach (string szFileName in m_FileList)
+                    {
+                        if (!Path.GetFullPath(Path.Combine(Application.StartupPath, szFileName)).StartsWith(Path.GetFullPath(Application.StartupPath) + Path.DirectorySeparatorChar, StringComparison.Ordinal))
+                            return false;
                         FileData[szFileName] = client.DownloadData(GetUpdateFileUrl(szFileName));
+                    }
                 }
             }
             catch
             {
                 return false;
             }
-            foreach (KeyValuePair<string, byte[]> item in FileData)
+            List<string> MovedFiles = new List<string>();
+            List<string> WrittenFiles = new List<string>();
+            try
             {
-                string szFilePath = Path.Combine(Application.StartupPath, item.Key);
-                if (File.Exists(szFilePath))
+                foreach (KeyValuePair<string, byte[]> item in FileData)
                 {
-                    File.Delete(szFilePath + ".delete");
-                    File.Move(szFilePath, szFilePath + ".delete");
+                    string szFilePath = Path.Combine(Application.StartupPath, item.Key);
+                    if (File.Exists(szFilePath))
+                    {
+                        File.Delete(szFilePath + ".delete");
+                        File.Move(szFilePath, szFilePath + ".delete");
+                        MovedFiles.Add(szFilePath);
+                    }
+                    Directory.CreateDirectory(Path.GetDirectoryName(szFilePath));
+                    WrittenFiles.Add(szFilePath);
+                    File.WriteAllBytes(szFilePath, item.Value);
                 }
-                Directory.CreateDirectory(Path.GetDirectoryName(szFilePath));
-                File.WriteAllBytes(szFilePath, item.Value);
+            }
+            catch
+            {
+                //文件被占用或拒绝访问：删除已写入的新文件，把旧文件改回原名
+                foreach (string szFilePath in WrittenFiles)
+                    if (File.Exists(szFilePath))
+                        File.Delete(szFilePath);
+                foreach (string szFilePath in MovedFiles)
+                    File.Move(szFilePath + ".delete", szFilePath);
+                return false;
             }
             return true;
         }

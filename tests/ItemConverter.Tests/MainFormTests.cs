@@ -267,7 +267,17 @@ namespace ItemConverter.Tests
             using (MainForm form = ShowMainForm())
             {
                 Browse(form, dataDir);
-                string lua = Convert(form);
+                // 数据文件在别的程序中打开（可写，只允许别人读）时也能读取
+                List<FileStream> openFiles = DataFiles.Select(f => new FileStream(Path.Combine(dataDir, f), FileMode.Open, FileAccess.ReadWrite, FileShare.Read)).ToList();
+                string lua;
+                try
+                {
+                    lua = Convert(form);
+                }
+                finally
+                {
+                    openFiles.ForEach(f => f.Dispose());
+                }
                 Assert.StartsWith("tbl = {\n\t[501] = {\n", lua.TrimStart('\uFEFF'));
                 Assert.Equal(
                     "\t[1201] = {\n" +
@@ -413,7 +423,9 @@ namespace ItemConverter.Tests
         public void Update_ReplacesTheListedFilesOnlyWhenAllArrive()
         {
             string target = Path.Combine(Application.StartupPath, "ItemConverter.Tests.update");
+            string outside = Path.Combine(Path.GetDirectoryName(Application.StartupPath), "ItemConverter.Tests.outside");
             File.WriteAllText(target, "old");
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "ItemConverter.Tests.dir"));
             try
             {
                 using (MainForm form = ShowMainForm())
@@ -422,9 +434,21 @@ namespace ItemConverter.Tests
                     Publish(helper, "99.0.0.0\nItemConverter.Tests.update\nmissing.dll\n", "ItemConverter.Tests.update");
                     Answer(update => Click(update, "btnUpdate"), Dismiss);
                     Assert.True(WaitForCheckUpdate(helper, true));
-                    Assert.Equal(new[] { "下载更新文件失败，程序未做任何更改！" }, messages);
+                    Assert.Equal(new[] { "更新文件失败，程序未做任何更改！" }, messages);
                     Assert.Equal("old", File.ReadAllText(target));
                     Assert.False(File.Exists(target + ".delete"));
+
+                    // 替换中途拒绝访问（目标是一个目录）时改回旧文件；清单中程序目录之外的文件不下载也不写入
+                    foreach (string szFileName in new[] { "ItemConverter.Tests.dir", "../ItemConverter.Tests.outside" })
+                    {
+                        Publish(helper, "99.0.0.0\nItemConverter.Tests.update\n" + szFileName + "\n", "ItemConverter.Tests.update", szFileName);
+                        Answer(update => Click(update, "btnCancel"));
+                        Assert.True(WaitForCheckUpdate(helper, true));
+                        Assert.False(helper.UpdateFiles());
+                        Assert.Equal("old", File.ReadAllText(target));
+                        Assert.False(File.Exists(target + ".delete"));
+                    }
+                    Assert.False(File.Exists(outside));
 
                     Publish(helper, "99.0.0.0\nItemConverter.Tests.update\n", "ItemConverter.Tests.update");
                     Answer(update => Click(update, "btnCancel"));
@@ -440,6 +464,8 @@ namespace ItemConverter.Tests
             {
                 File.Delete(target);
                 File.Delete(target + ".delete");
+                File.Delete(outside);
+                Directory.Delete(Path.Combine(Application.StartupPath, "ItemConverter.Tests.dir"));
             }
         }
     }
