@@ -40,7 +40,7 @@ namespace ZenveVex
             public int view;
         }
 
-        private class MS_SpiltItem
+        private class MS_SplitItem
         {
             public int id;
             public string value;
@@ -197,13 +197,13 @@ namespace ZenveVex
                     return;
 
                 SortedDictionary<int, MS_ItemDBItem> File_item_db = new SortedDictionary<int, MS_ItemDBItem>();      //itemdb里的数据
-                SortedDictionary<int, MS_SpiltItem> File_itemslotcounttable = new SortedDictionary<int, MS_SpiltItem>();      //itemslotcounttable里的数据
+                SortedDictionary<int, MS_SplitItem> File_itemslotcounttable = new SortedDictionary<int, MS_SplitItem>();      //itemslotcounttable里的数据
                 SortedDictionary<int, MS_DescriptionItem> File_idnum2itemdesctable = new SortedDictionary<int, MS_DescriptionItem>();  //idnum2itemdesctable
-                SortedDictionary<int, MS_SpiltItem> File_idnum2itemdisplaynametable = new SortedDictionary<int, MS_SpiltItem>();//idnum2itemdisplaynametable
-                SortedDictionary<int, MS_SpiltItem> File_idnum2itemresnametable = new SortedDictionary<int, MS_SpiltItem>();//idnum2itemresnametable
+                SortedDictionary<int, MS_SplitItem> File_idnum2itemdisplaynametable = new SortedDictionary<int, MS_SplitItem>();//idnum2itemdisplaynametable
+                SortedDictionary<int, MS_SplitItem> File_idnum2itemresnametable = new SortedDictionary<int, MS_SplitItem>();//idnum2itemresnametable
                 SortedDictionary<int, MS_DescriptionItem> File_num2itemdesctable = new SortedDictionary<int, MS_DescriptionItem>(); //num2itemdesctable
-                SortedDictionary<int, MS_SpiltItem> File_num2itemdisplaynametable = new SortedDictionary<int, MS_SpiltItem>(); //num2itemdisplaynametable
-                SortedDictionary<int, MS_SpiltItem> File_num2itemresnametable = new SortedDictionary<int, MS_SpiltItem>(); //num2itemresnametable
+                SortedDictionary<int, MS_SplitItem> File_num2itemdisplaynametable = new SortedDictionary<int, MS_SplitItem>(); //num2itemdisplaynametable
+                SortedDictionary<int, MS_SplitItem> File_num2itemresnametable = new SortedDictionary<int, MS_SplitItem>(); //num2itemresnametable
 
 
                 String[] szFileList = { 
@@ -361,7 +361,7 @@ namespace ZenveVex
             return true;
         }
 
-        private bool MS_F_LoadSplitData(String szDBFileName, SortedDictionary<int, MS_SpiltItem> data)
+        private bool MS_F_LoadSplitData(String szDBFileName, SortedDictionary<int, MS_SplitItem> data)
         {
             if (!File.Exists(szDBFileName))
                 return false;
@@ -402,7 +402,7 @@ namespace ZenveVex
                     continue;
                 }
 
-                MS_SpiltItem tempItem = new MS_SpiltItem();
+                MS_SplitItem tempItem = new MS_SplitItem();
                 tempItem.id = Convert.ToInt32(szSplitArray[0]);
                 tempItem.value = szSplitArray[1];
                 if (!data.ContainsKey(tempItem.id))
@@ -586,7 +586,7 @@ namespace ZenveVex
         {
             if (DestData == null || InputData == null)
                 return;
-            SortedDictionary<int, MS_SpiltItem> Splitinfo = null;
+            SortedDictionary<int, MS_SplitItem> Splitinfo = null;
             SortedDictionary<int, MS_DescriptionItem> Descinfo = null;
             switch (ftype)
             {
@@ -595,7 +595,7 @@ namespace ZenveVex
                 case MS_FuncType.MT_IDENTIFIEDDISPLAYNAME:
                 case MS_FuncType.MT_IDENTIFIEDRESOURCENAME:
                 case MS_FuncType.MT_SLOTCOUNT:
-                    Splitinfo = InputData as SortedDictionary<int, MS_SpiltItem>;
+                    Splitinfo = InputData as SortedDictionary<int, MS_SplitItem>;
                     break;
                 case MS_FuncType.MT_UNIDENTIFIEDDESCRIPTIONNAME:
                 case MS_FuncType.MT_IDENTIFIEDDESCRIPTIONNAME:
@@ -605,7 +605,7 @@ namespace ZenveVex
             }
             if (Splitinfo != null)
             {
-                foreach (KeyValuePair<int, MS_SpiltItem> item in Splitinfo)
+                foreach (KeyValuePair<int, MS_SplitItem> item in Splitinfo)
                 {
                     if (!DestData.ContainsKey(item.Key))
                     {
