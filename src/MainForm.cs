@@ -34,7 +34,7 @@ namespace ZenveVex
         private class MS_ItemDBItem
         {
             public int id;
-            public int solt_count;
+            public int slot_count;
             public int type;
             public int weight;
             public int view;
@@ -261,7 +261,7 @@ namespace ZenveVex
                         itemAdd.identifiedDescriptionName = new ArrayList();
 
                     if (cb_UserDBSlot.Checked) //使用item_db设置
-                        itemAdd.slotCount = item.Value.solt_count;
+                        itemAdd.slotCount = item.Value.slot_count;
                     else //使用ItemSlotCountTable设置
                     {
                         if (File_itemslotcounttable.ContainsKey(item.Key))
@@ -286,7 +286,7 @@ namespace ZenveVex
                     {
                         if (cb_UserDBSlot.Checked)
                         {
-                            G_ItemInfoList[item.Key].slotCount = item.Value.solt_count;
+                            G_ItemInfoList[item.Key].slotCount = item.Value.slot_count;
                         }
                         G_ItemInfoList[item.Key].type = item.Value.type;
                     }
@@ -347,7 +347,7 @@ namespace ZenveVex
 
                 MS_ItemDBItem tempItem = new MS_ItemDBItem();
                 tempItem.id = Convert.ToInt32(szSplitArray[0]);
-                tempItem.solt_count = szSplitArray[10] == "" ? 0 : Convert.ToInt32(szSplitArray[10]);
+                tempItem.slot_count = szSplitArray[10] == "" ? 0 : Convert.ToInt32(szSplitArray[10]);
                 tempItem.type = szSplitArray[3] == "" ? 0 : Convert.ToInt32(szSplitArray[3]);
                 tempItem.weight = szSplitArray[6] == "" ? 0 : Convert.ToInt32(szSplitArray[6]);
                 tempItem.view = szSplitArray[18] == "" ? 0 : Convert.ToInt32(szSplitArray[18]);
