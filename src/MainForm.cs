@@ -81,7 +81,7 @@ namespace ZenveVex
             this.Text = "星海乐园 - 物品信息转换器 Ver." + info.FileVersion;
             ReCheckFileExists("Init");
             m_UpdateHelper = new UpdateHelper(Application.ProductVersion, 0);
-            m_UpdateHelper.CheckUpdateCompleted += new UpdateHelper.CheckUpdateCompletedEventerHandler(this.m_UpdateHelper_CheckUpdateCompleted);
+            m_UpdateHelper.CheckUpdateCompleted += new UpdateHelper.CheckUpdateCompletedEventHandler(this.m_UpdateHelper_CheckUpdateCompleted);
             string[] szFilesList = System.IO.Directory.GetFiles(Application.StartupPath, "*.delete", SearchOption.AllDirectories);
             foreach (string szTempFile in szFilesList)
                 System.IO.File.Delete(szTempFile);
@@ -91,8 +91,8 @@ namespace ZenveVex
         {
             if (this.InvokeRequired)
             {
-                UpdateHelper.CheckUpdateCompletedEventerHandler d =
-                    new UpdateHelper.CheckUpdateCompletedEventerHandler(m_UpdateHelper_CheckUpdateCompleted);
+                UpdateHelper.CheckUpdateCompletedEventHandler d =
+                    new UpdateHelper.CheckUpdateCompletedEventHandler(m_UpdateHelper_CheckUpdateCompleted);
                 if (!this.IsDisposed)
                     this.Invoke(d, new object[] { sender, bHasNewVersion });
             }

@@ -14,9 +14,9 @@ namespace ZenveVex
     /// </summary>
     public class UpdateHelper
     {
-        public delegate void CheckUpdateCompletedEventerHandler(object sender, bool bHasNewVersion);
+        public delegate void CheckUpdateCompletedEventHandler(object sender, bool bHasNewVersion);
 
-        public event CheckUpdateCompletedEventerHandler CheckUpdateCompleted;
+        public event CheckUpdateCompletedEventHandler CheckUpdateCompleted;
 
         #region 全局参数
 
